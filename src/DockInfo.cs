@@ -17,6 +17,11 @@ namespace WinPridaraDock
 		public static void SetupDockInfo()
 		{
 			DockInfo.instance = new DockInfo();
+			// The icon bitmap is 32x32 and the timer places a window at its entity less the
+			// radius; spacers keep icon centres a spacing apart, so it is a little over a width.
+			instance.iconRadius = 16;
+			instance.iconSpacing = 40;
+			instance.DockPosition = DockPositions.Bottom_Center;
 		}
 		private int iconSpacing;
 		private int iconRadius;
@@ -38,6 +43,8 @@ namespace WinPridaraDock
 		public System.Drawing.Point DockPosition
 		{
 			get { return position; }
+			// The dock anchor, which every icon's spring pulls to, is put at the gravity point.
+			set { position = gravityPoint = value; }
 		}
 
 		public IEntity Entity

@@ -131,6 +131,7 @@ namespace WinPridaraDock
 			// 
 			// IconForm
 			// 
+			this.AllowDrop = true;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.BackColor = System.Drawing.Color.Red;
 			this.ClientSize = new System.Drawing.Size(56, 56);
@@ -140,6 +141,8 @@ namespace WinPridaraDock
 			this.Text = "IconForm";
 			this.TopMost = true;
 			this.TransparencyKey = System.Drawing.Color.Red;
+			this.DragDrop += new System.Windows.Forms.DragEventHandler(this.IconForm_DragDrop);
+			this.DragEnter += new System.Windows.Forms.DragEventHandler(this.IconForm_DragEnter);
 		}
 		#endregion
 
@@ -219,6 +222,21 @@ namespace WinPridaraDock
 				if (Settings.JumpEnable) entity.AddInstantForce(Settings.JumpForce);
 			}
 			base.OnClick (e);
+		}
+
+		protected override void OnMouseDown(System.Windows.Forms.MouseEventArgs e)
+		{
+			if (e.Button == MouseButtons.Left)
+			{
+				// Holds the icon on the cursor anchor, heavier while held; OnMouseUp undoes both.
+				_isMouseDown = true;
+				mouseStart = new Point(this.Left, this.Top);
+				mouseStartTime = DateTime.Now;
+				hasMoved = false;
+				WorkSpace.Instance.DraggingIcon = entity;
+				entity.Mass *= 10F;
+			}
+			base.OnMouseDown (e);
 		}
 
 		protected override void OnMouseUp(System.Windows.Forms.MouseEventArgs e)

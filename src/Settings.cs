@@ -1,15 +1,12 @@
 using System.Windows.Forms;
 
 using WinPridaraDock;
-using WinPridaraDock.Events;
-using WinPridaraDock.Interfaces;
 using WinPridaraDock.Physics;
 using WinPridaraDock.Physics.Connectors;
 using WinPridaraDock.Physics.Entities;
 using WinPridaraDock.Physics.Forces;
-using WinPridaraDock.Physics.Forces.Friction;
-using WinPridaraDock.Physics.Forces.Gravity;
-using WinPridaraDock.Physics.Forces.Normal;
+using static WinPridaraDock.Physics.Forces.Friction;
+using static WinPridaraDock.Physics.Forces.Gravity;
 
 
 namespace WinPridaraDock {

@@ -117,6 +117,9 @@ namespace WinPridaraDock
 		{
 			shortCutQueue.Enqueue(shortCut);
 			Thread formThread = new Thread(new ThreadStart(FormThreadStart));
+			// Application.Exit ends only the main thread's loop under Mono, so the form threads
+			// must not keep the process alive once Run returns.
+			formThread.IsBackground = true;
 			formThread.Start();
 				}
 
@@ -326,9 +329,11 @@ namespace WinPridaraDock
 			foreach(object obj in iconForms)
 			{
 				IconForm iconForm = obj as IconForm;
-				if (iconForm != null && !iconForm.IsDisposed)
+				// Shown on its own thread, as a Show from another thread can hang under Mono; a
+				// form without a handle yet is shown by its own Application.Run.
+				if (iconForm != null && !iconForm.IsDisposed && iconForm.IsHandleCreated)
 				{
-					iconForm.Show();
+					iconForm.BeginInvoke(new MethodInvoker(iconForm.Show));
 				}
 			}
 			formsMutex.ReleaseMutex();
@@ -343,9 +348,9 @@ namespace WinPridaraDock
 			foreach(object obj in iconForms)
 			{
 				IconForm iconForm = obj as IconForm;
-				if (iconForm != null)
+				if (iconForm != null && iconForm.IsHandleCreated)
 				{
-					iconForm.Hide();
+					iconForm.BeginInvoke(new MethodInvoker(iconForm.Hide));
 				}
 			}
 			formsMutex.ReleaseMutex();
@@ -465,9 +470,9 @@ namespace WinPridaraDock
 			foreach(object obj in iconForms)
 			{
 				IconForm iconForm = obj as IconForm;
-				if (iconForm != null && !iconForm.IsDisposed)
+				if (iconForm != null && !iconForm.IsDisposed && iconForm.IsHandleCreated)
 				{
-					iconForm.Show();
+					iconForm.BeginInvoke(new MethodInvoker(iconForm.Show));
 					iconForm.Randomize();
 				}
 			}

@@ -38,6 +38,16 @@ namespace WinPridaraDock
 		{
 		}
 
+		/// <summary>
+		/// Creates the instance; the icons live in the primary screen's working area, the same
+		/// area the DockPositions are taken from.
+		/// </summary>
+		public static void SetupWorkSpace()
+		{
+			instance = new WorkSpace();
+			totalArea = Screen.PrimaryScreen.WorkingArea;
+		}
+
 		public void SetupPhysics()
 		{
 			// The walls are set in by half the icon spacing on each side so that icons stay inside

@@ -11,6 +11,12 @@ namespace WinPridaraDock.Physics.Forces
 		//The actual force vector
 		private Vector force;
 
+		/** Creates a force with the given components. */
+		public Force(float x, float y)
+		{
+			force = new Vector(x, y);
+		}
+
         //Returns the force vector
         public Vector ToVector()
         {

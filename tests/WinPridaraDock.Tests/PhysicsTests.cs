@@ -1,0 +1,72 @@
+using System.Drawing;
+using WinPridaraDock.Physics;
+using WinPridaraDock.Physics.Entities;
+using WinPridaraDock.Physics.Forces;
+using Xunit;
+
+namespace WinPridaraDock.Tests
+{
+	/// <summary>The rules the icons' motion rests on, each in a model of its own.</summary>
+	public class PhysicsTests
+	{
+		readonly Model model = new Model();
+
+		public PhysicsTests()
+		{
+			// Polygons compare entities with the running dock's own.
+			Program.OnMain(() => { });
+		}
+
+		void Step(int count)
+		{
+			for (int i = 0; i < count; i++)
+			{
+				model.Step(0.01f);
+			}
+		}
+
+		[Fact]
+		public void SpringPullsAnEntityTowardItsAnchor()
+		{
+			AnchoredEntity anchor = model.AddAnchor(0, 0);
+			Entity entity = model.AddEntity(100, 0, 12f, null);
+			model.AddSpring(entity, anchor, 0, 0.8f);
+			Step(100);
+			Assert.InRange(entity.Position.X, 0f, 90f);
+			Assert.Equal(new PointF(0, 0), anchor.Position);
+		}
+
+		[Fact]
+		public void RopeAndSpacerHoldTheirLengths()
+		{
+			Entity a = model.AddEntity(0, 0, 12f, null);
+			Entity b = model.AddEntity(200, 0, 12f, null);
+			Entity c = model.AddEntity(205, 0, 12f, null);
+			model.AddRope(a, b, 100);
+			model.AddSpacer(b, c, 40);
+			Step(50);
+			Assert.InRange(a.Distance(b.Position), 0f, 101f);
+			Assert.True(b.Distance(c.Position) >= 39f);
+		}
+
+		[Fact]
+		public void EnclosingRectangleKeepsAnEntityInside()
+		{
+			model.AddEnclosingRectangle(0.9f, 0, 0, 100, 100);
+			Entity entity = model.AddEntity(150, 50, 12f, null);
+			Step(1);
+			Assert.InRange(entity.Position.X, 0f, 100f);
+			Assert.InRange(entity.Position.Y, 0f, 100f);
+		}
+
+		[Fact]
+		public void FrictionSlowsAnEntity()
+		{
+			Entity entity = model.AddEntity(0, 0, 12f, null);
+			entity.Position = new PointF(2, 0);
+			entity.AddForce(new Friction(100));
+			Step(100);
+			Assert.InRange(entity.Velocity.X, 0f, 1f);
+		}
+	}
+}
