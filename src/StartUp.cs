@@ -181,7 +181,7 @@ namespace WinPridaraDock
 					model.AddRope(cur2.Entity, cur1.Entity, DockInfo.Instance.IconSpacing+2);
 				}
 
-				if(DockInfo.Model == DockModel.Donut)
+				if(DockInfo.Model == DockModel.Donut && iconForms.Count > 0)
 				{
 					IconForm first = iconForms[0] as IconForm;
 					IconForm last = iconForms[iconForms.Count-1] as IconForm;
@@ -189,11 +189,13 @@ namespace WinPridaraDock
 					model.AddRope(last.Entity, first.Entity, DockInfo.Instance.IconSpacing + 2);
 
 					// Pairs each icon with its mirror index, for example with 6 icons 1 pairs with
-					// 4 and 2 with 3, which braces the ring across its middle.
+					// 4 and 2 with 3, which braces the ring across its middle. The middle icon of
+					// an odd count is its own mirror and gets no spacer.
 					for(int i = 1; i < iconForms.Count; i++)
 					{
 						first = iconForms[i] as IconForm;
 						int count = findPolarOpposite(first);
+						if (count == i) continue;
 						last = iconForms[count] as IconForm;
 						first.Spacer3 = Instance.Model.AddSpacer(first.Entity, last.Entity, DockInfo.Instance.IconSpacing+12);
 						last.Spacer3 = Instance.Model.AddSpacer(last.Entity, first.Entity, DockInfo.Instance.IconSpacing+12);
@@ -439,6 +441,10 @@ namespace WinPridaraDock
 					else if(readData == DockModel.Rope.ToString())
 					{
 						DockInfo.Model = DockModel.Rope;
+					}
+					else if(readData == DockModel.Donut.ToString())
+					{
+						DockInfo.Model = DockModel.Donut;
 					}
 					else
 					{

@@ -85,8 +85,8 @@ namespace WinPridaraDock
 			donutMenuItem.Index = 3;
 			donutMenuItem.Text = "Donut";
 			donutMenuItem.Click +=new EventHandler(this.donutMenuItem_Click);
-			// Add rope and balls to model menu item
-			setModelMenuItem.MenuItems.AddRange(new MenuItem[] {ropeMenuItem, ballsMenuItem});
+			// Add rope, balls and donut to model menu item
+			setModelMenuItem.MenuItems.AddRange(new MenuItem[] {ropeMenuItem, ballsMenuItem, donutMenuItem});
 
 			// Add version, splitter, model, settings, add and exit to menu;
 			notifyMenu.MenuItems.AddRange(new MenuItem[] {versionMenuItem, splitterMenuItem, setModelMenuItem, editSettingsMenuItem, addMenuItem, exitMenuItem});
