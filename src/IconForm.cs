@@ -288,11 +288,12 @@ namespace WinPridaraDock
 				{
 					case ".lnk":
 						WinPridaraDock.ShellLink.ShellShortcut scut = new WinPridaraDock.ShellLink.ShellShortcut(file);
-						StartUp.Instance.AddShorcut(scut.Path);
+						DockForm.Instance.Invoke(new Action<string>(StartUp.Instance.AddShorcut), scut.Path);
 						break;
 					case ".exe":
 					case ".bat":
-						StartUp.Instance.AddShorcut(file);
+						// Added on the main thread, which steps the model and owns the dock.
+						DockForm.Instance.Invoke(new Action<string>(StartUp.Instance.AddShorcut), file);
 						break;
 					default:
 						MessageBox.Show("Unknown File Extension", "Unknown Extension");
@@ -346,11 +347,12 @@ namespace WinPridaraDock
 			{
 				// Physics is released before the form closes. The entity's forces are detached
 				// after the entity leaves the model. The environment is then reset to reflect the
-				// smaller launcher count.
-				this.ReleasePhysics();
+				// smaller launcher count. Both run on the main thread, which steps the model and
+				// owns the dock and its fade timer.
+				DockForm.Instance.Invoke(new MethodInvoker(this.ReleasePhysics));
 				this.Close();
 
-				StartUp.Instance.ResetEnvironment();
+				DockForm.Instance.BeginInvoke(new MethodInvoker(StartUp.Instance.ResetEnvironment));
 			}
 		}
 

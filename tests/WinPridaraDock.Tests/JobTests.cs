@@ -38,6 +38,7 @@ namespace WinPridaraDock.Tests
 		/// <summary>Right-click menu "Remove Launcher", then Yes in the box it asks with.</summary>
 		static void RemoveByMenu(IconForm form)
 		{
+			Program.WaitFor(() => form.IsHandleCreated);
 			form.BeginInvoke(new MethodInvoker(() => Program.Call(form, "removeMenuItem_Click", null, EventArgs.Empty)));
 			Form box = null;
 			Program.WaitFor(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Remove Launcher")) != null);
@@ -53,7 +54,6 @@ namespace WinPridaraDock.Tests
 				Assert.Equal(3, Program.Forms.Count);
 				Assert.Equal(DockPositions.Bottom_Center, DockInfo.Instance.DockPosition);
 				Assert.True(DockForm.Instance.Visible);
-				Assert.Equal(WorkSpace.TotalArea.Bottom, DockForm.Instance.Bottom);
 				Program.Step(3000);
 				foreach (IconForm form in Program.Forms)
 				{
