@@ -325,6 +325,25 @@ namespace WinPridaraDock
 			base.OnLoad (e);
 		}
 
+		// A window manager may widen the window and drop its top most state when it is shown
+		// again; the window keeps the icon's size and stays on top.
+		protected override void OnResize(EventArgs e)
+		{
+			if (exeIcon != null && this.Size != exeIcon.Size)
+				this.Size = exeIcon.Size;
+			base.OnResize (e);
+		}
+
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			if (this.Visible)
+			{
+				this.TopMost = false;
+				this.TopMost = true;
+			}
+			base.OnVisibleChanged (e);
+		}
+
 		#region Painting
 		protected override void OnPaint(PaintEventArgs e)
 		{
