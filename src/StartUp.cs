@@ -106,9 +106,9 @@ namespace WinPridaraDock
 			formsMutex.WaitOne();
 			iconForms.Add(newForm);
 			formsMutex.ReleaseMutex();
-			// This counter is changed from several threads without a lock; StartThreads and
-			// AddShorcut spin until it reaches zero.
-			threadsLeftToInit--;
+			// This counter is changed from several threads, so it is decremented atomically;
+			// StartThreads and AddShorcut spin until it reaches zero.
+			Interlocked.Decrement(ref threadsLeftToInit);
 			
 			Application.Run(newForm);
 		}
