@@ -108,8 +108,7 @@ namespace WinPridaraDock.Tests
 
 		public static object Call(object target, string name, params object[] args)
 		{
-			Type type = target as Type ?? target.GetType();
-			return type.GetMethod(name, Any).Invoke(target is Type ? null : target, args);
+			return target.GetType().GetMethod(name, Any).Invoke(target, args);
 		}
 
 		public static object Field(object target, string name)
