@@ -288,12 +288,11 @@ namespace WinPridaraDock
 				{
 					case ".lnk":
 						WinPridaraDock.ShellLink.ShellShortcut scut = new WinPridaraDock.ShellLink.ShellShortcut(file);
-						DockForm.Instance.Invoke(new Action<string>(StartUp.Instance.AddShorcut), scut.Path);
+						StartUp.Instance.AddShorcut(scut.Path);
 						break;
 					case ".exe":
 					case ".bat":
-						// Added on the main thread, which steps the model and owns the dock.
-						DockForm.Instance.Invoke(new Action<string>(StartUp.Instance.AddShorcut), file);
+						StartUp.Instance.AddShorcut(file);
 						break;
 					default:
 						MessageBox.Show("Unknown File Extension", "Unknown Extension");
@@ -366,12 +365,11 @@ namespace WinPridaraDock
 			{
 				// Physics is released before the form closes. The entity's forces are detached
 				// after the entity leaves the model. The environment is then reset to reflect the
-				// smaller launcher count. Both run on the main thread, which steps the model and
-				// owns the dock and its fade timer.
-				DockForm.Instance.Invoke(new MethodInvoker(this.ReleasePhysics));
+				// smaller launcher count.
+				this.ReleasePhysics();
 				this.Close();
 
-				DockForm.Instance.BeginInvoke(new MethodInvoker(StartUp.Instance.ResetEnvironment));
+				StartUp.Instance.ResetEnvironment();
 			}
 		}
 

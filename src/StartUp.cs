@@ -95,8 +95,8 @@ namespace WinPridaraDock
 
 		#region Startup Threads
 		/// <summary>
-		/// Each icon form runs its own message loop on its own thread; the shortcut is handed over
-		/// through shortCutQueue.
+		/// Makes and shows the icon form of the next shortcut in shortCutQueue; the main thread's
+		/// message loop serves it with every other window.
 		/// </summary>
 		private void FormThreadStart()
 		{
@@ -106,27 +106,21 @@ namespace WinPridaraDock
 			formsMutex.WaitOne();
 			iconForms.Add(newForm);
 			formsMutex.ReleaseMutex();
-			// This counter is changed from several threads, so it is decremented atomically;
-			// StartThreads and AddShorcut spin until it reaches zero.
-			Interlocked.Decrement(ref threadsLeftToInit);
+			// StartThreads and AddShorcut spin until this counter reaches zero.
+			threadsLeftToInit--;
 			
-			Application.Run(newForm);
+			newForm.Show();
 		}
 
 		private void StartOneThread(string shortCut)
 		{
 			shortCutQueue.Enqueue(shortCut);
-			Thread formThread = new Thread(new ThreadStart(FormThreadStart));
-			// Application.Exit ends only the main thread's loop under Mono, so the form threads
-			// must not keep the process alive once Run returns.
-			formThread.IsBackground = true;
-			formThread.Start();
+			FormThreadStart();
 				}
 
 		private void StartThreads()
 		{
-			// Set before any thread starts so that a thread finishing early cannot drive the count
-			// below zero.
+			// Set before the forms are made, as each one counts it down.
 			threadsLeftToInit = shortCuts.Count;
 			listMutex.WaitOne();
 			foreach(string shortCut in shortCuts)
@@ -331,11 +325,9 @@ namespace WinPridaraDock
 			foreach(object obj in iconForms)
 			{
 				IconForm iconForm = obj as IconForm;
-				// Shown on its own thread, as a Show from another thread can hang under Mono; a
-				// form without a handle yet is shown by its own Application.Run.
-				if (iconForm != null && !iconForm.IsDisposed && iconForm.IsHandleCreated)
+				if (iconForm != null && !iconForm.IsDisposed)
 				{
-					iconForm.BeginInvoke(new MethodInvoker(iconForm.Show));
+					iconForm.Show();
 				}
 			}
 			formsMutex.ReleaseMutex();
@@ -350,9 +342,9 @@ namespace WinPridaraDock
 			foreach(object obj in iconForms)
 			{
 				IconForm iconForm = obj as IconForm;
-				if (iconForm != null && iconForm.IsHandleCreated)
+				if (iconForm != null)
 				{
-					iconForm.BeginInvoke(new MethodInvoker(iconForm.Hide));
+					iconForm.Hide();
 				}
 			}
 			formsMutex.ReleaseMutex();
@@ -387,8 +379,7 @@ namespace WinPridaraDock
 			StartOneThread(file);
 			SaveShortcutList();
 			DockForm.Instance.UpdatePosition();
-			// Waits for the new form's thread to add it to iconForms before any physics is
-			// attached.
+			// Waits until the new form is in iconForms before any physics is attached.
 			while(threadsLeftToInit > 0)
 			{
 				Thread.Sleep(10);
@@ -476,9 +467,9 @@ namespace WinPridaraDock
 			foreach(object obj in iconForms)
 			{
 				IconForm iconForm = obj as IconForm;
-				if (iconForm != null && !iconForm.IsDisposed && iconForm.IsHandleCreated)
+				if (iconForm != null && !iconForm.IsDisposed)
 				{
-					iconForm.BeginInvoke(new MethodInvoker(iconForm.Show));
+					iconForm.Show();
 					iconForm.Randomize();
 				}
 			}

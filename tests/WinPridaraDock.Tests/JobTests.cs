@@ -38,7 +38,6 @@ namespace WinPridaraDock.Tests
 		/// <summary>Right-click menu "Remove Launcher", then Yes in the box it asks with.</summary>
 		static void RemoveByMenu(IconForm form)
 		{
-			Program.WaitFor(() => form.IsHandleCreated);
 			form.BeginInvoke(new MethodInvoker(() => Program.Call(form, "removeMenuItem_Click", null, EventArgs.Empty)));
 			Form box = null;
 			Program.WaitFor(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Remove Launcher")) != null);
@@ -262,16 +261,16 @@ namespace WinPridaraDock.Tests
 				Assert.All(after, p => Assert.True(WorkSpace.TotalArea.Contains(Point.Round(p))));
 			});
 		}
+	}
 
+	/// <summary>The Quit job; it ends the dock, so it runs last.</summary>
+	public class QuitTests
+	{
 		[Fact]
-		public void IconThreadsDoNotKeepTheProgramAliveAfterQuit()
+		public void QuitInTheTrayMenuEndsTheProgram()
 		{
-			foreach (IconForm form in Program.Forms)
-			{
-				bool background = false;
-				Program.On(form, () => background = Thread.CurrentThread.IsBackground);
-				Assert.True(background);
-			}
+			Program.OnMain(() => Program.Call(Program.Field(StartUp.Instance, "menuManager"), "exitMenuItem_Click", null, EventArgs.Empty));
+			Assert.True(Program.Main.Join(30000));
 		}
 	}
 }

@@ -6,17 +6,19 @@ using System.Windows.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestCollectionOrderer("WinPridaraDock.Tests.QuitLast", "WinPridaraDock.Tests")]
 
 namespace WinPridaraDock.Tests
 {
 	/// <summary>
 	/// Starts the dock once, as StartUp.Main does, with three launchers and the Rope model, and
-	/// lets the tests run code on the threads that own its forms.
+	/// lets the tests run code on the main thread, which owns its forms.
 	/// </summary>
 	public static class Program
 	{
 		public static readonly string Dir = Path.Combine(Path.GetTempPath(), "dock-tests-" + Guid.NewGuid().ToString("N"));
 		public static readonly string[] Launchers = new string[3];
+		public static readonly Thread Main = new Thread(() => typeof(StartUp).GetMethod("Main", Any).Invoke(null, null));
 		const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
 		static Program()
@@ -28,9 +30,8 @@ namespace WinPridaraDock.Tests
 			}
 			File.WriteAllLines(ShortcutFile, new string[] { Launchers[0], Launchers[1], Launchers[2], "Rope" });
 			Environment.CurrentDirectory = Dir;
-			Thread main = new Thread(() => typeof(StartUp).GetMethod("Main", Any).Invoke(null, null));
-			main.IsBackground = true;
-			main.Start();
+			Main.IsBackground = true;
+			Main.Start();
 			WaitFor(() => StartUp.Instance != null && StartUp.Instance.Model.Entities.Count == 5
 				&& DockForm.Instance.IsHandleCreated && Forms.TrueForAll(f => f.IsHandleCreated));
 		}
@@ -134,6 +135,15 @@ namespace WinPridaraDock.Tests
 			{
 				StartUp.Instance.Model.Step(0.01f);
 			}
+		}
+	}
+
+	/// <summary>Runs the Quit test's collection after all others, as it ends the dock.</summary>
+	public class QuitLast : ITestCollectionOrderer
+	{
+		public System.Collections.Generic.IEnumerable<Xunit.Abstractions.ITestCollection> OrderTestCollections(System.Collections.Generic.IEnumerable<Xunit.Abstractions.ITestCollection> collections)
+		{
+			return System.Linq.Enumerable.OrderBy(collections, c => c.DisplayName.EndsWith(".QuitTests"));
 		}
 	}
 }
