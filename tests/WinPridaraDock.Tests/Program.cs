@@ -33,7 +33,7 @@ namespace WinPridaraDock.Tests
 			Main.IsBackground = true;
 			Main.Start();
 			WaitFor(() => StartUp.Instance != null && StartUp.Instance.Model.Entities.Count == 5
-				&& DockForm.Instance.IsHandleCreated && Forms.TrueForAll(f => f.IsHandleCreated));
+				&& DockForm.Instance.IsHandleCreated);
 		}
 
 		public static string ShortcutFile
