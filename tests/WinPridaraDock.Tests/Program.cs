@@ -21,6 +21,9 @@ namespace WinPridaraDock.Tests
 		public static readonly Thread Main = new Thread(() => typeof(StartUp).GetMethod("Main", Any).Invoke(null, null));
 		const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
+		[System.Runtime.InteropServices.DllImport("libX11")]
+		static extern IntPtr XOpenDisplay(IntPtr name);
+
 		static Program()
 		{
 			Directory.CreateDirectory(Dir);
@@ -30,6 +33,12 @@ namespace WinPridaraDock.Tests
 			}
 			File.WriteAllLines(ShortcutFile, new string[] { Launchers[0], Launchers[1], Launchers[2], "Rope" });
 			Environment.CurrentDirectory = Dir;
+			// Under xvfb-run the test host is the display's only client. The dock's first use of
+			// System.Drawing opens the display and closes it again, and an X server left with no
+			// client resets, dropping the connection that Windows Forms opens a moment later.
+			// Staying connected for the whole run keeps it from resetting, as a desktop's own
+			// clients do.
+			XOpenDisplay(IntPtr.Zero);
 			Main.IsBackground = true;
 			Main.Start();
 			WaitFor(() => StartUp.Instance != null && StartUp.Instance.Model.Entities.Count == 5
