@@ -25,7 +25,6 @@ namespace WinPridaraDock
 		ArrayList formThreads;
 		StringCollection shortCuts;
 		Queue shortCutQueue;
-		int threadsLeftToInit;
 		int idleTime;
 
 		public static Random Rand = new Random((int)System.DateTime.Now.Ticks);
@@ -106,8 +105,6 @@ namespace WinPridaraDock
 			formsMutex.WaitOne();
 			iconForms.Add(newForm);
 			formsMutex.ReleaseMutex();
-			// StartThreads and AddShorcut spin until this counter reaches zero.
-			threadsLeftToInit--;
 			
 			newForm.Show();
 		}
@@ -120,8 +117,6 @@ namespace WinPridaraDock
 
 		private void StartThreads()
 		{
-			// Set before the forms are made, as each one counts it down.
-			threadsLeftToInit = shortCuts.Count;
 			listMutex.WaitOne();
 			foreach(string shortCut in shortCuts)
 			{
@@ -129,10 +124,6 @@ namespace WinPridaraDock
 			}
 			listMutex.ReleaseMutex();
 
-			while(threadsLeftToInit > 0)
-			{
-				Thread.Sleep(10);
-			}
 			ResetEnvironment();
 		}
 
@@ -375,15 +366,9 @@ namespace WinPridaraDock
 		public void AddShorcut(string file)
 		{
 			shortCuts.Add(file);
-			threadsLeftToInit++;
 			StartOneThread(file);
 			SaveShortcutList();
 			DockForm.Instance.UpdatePosition();
-			// Waits until the new form is in iconForms before any physics is attached.
-			while(threadsLeftToInit > 0)
-			{
-				Thread.Sleep(10);
-			}
 			formsMutex.WaitOne();
 			foreach (object obj in iconForms)
 			{
