@@ -289,10 +289,12 @@ namespace WinPridaraDock
 					case ".lnk":
 						WinPridaraDock.ShellLink.ShellShortcut scut = new WinPridaraDock.ShellLink.ShellShortcut(file);
 						StartUp.Instance.AddShorcut(scut.Path);
+						StartUp.Instance.ResetEnvironment();
 						break;
 					case ".exe":
 					case ".bat":
 						StartUp.Instance.AddShorcut(file);
+						StartUp.Instance.ResetEnvironment();
 						break;
 					default:
 						MessageBox.Show("Unknown File Extension", "Unknown Extension");

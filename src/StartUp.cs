@@ -173,14 +173,13 @@ namespace WinPridaraDock
 					model.AddRope(first.Entity, last.Entity, DockInfo.Instance.IconSpacing + 2);
 					model.AddRope(last.Entity, first.Entity, DockInfo.Instance.IconSpacing + 2);
 
-					// Pairs each icon with its mirror index, for example with 6 icons 1 pairs with
-					// 4 and 2 with 3, which braces the ring across its middle. The middle icon of
-					// an odd count is its own mirror and gets no spacer.
-					for(int i = 1; i < iconForms.Count; i++)
+					// Pairs each icon with the icon across the ring, for example with 6 icons 1
+					// pairs with 4 and 2 with 5, which braces the ring across its middle. With
+					// fewer than four icons that icon is a neighbour, so there are no cross spacers.
+					for(int i = 1; iconForms.Count > 3 && i < iconForms.Count; i++)
 					{
 						first = iconForms[i] as IconForm;
 						int count = findPolarOpposite(first);
-						if (count == i) continue;
 						last = iconForms[count] as IconForm;
 						first.Spacer3 = Instance.Model.AddSpacer(first.Entity, last.Entity, DockInfo.Instance.IconSpacing+12);
 						last.Spacer3 = Instance.Model.AddSpacer(last.Entity, first.Entity, DockInfo.Instance.IconSpacing+12);
@@ -353,6 +352,7 @@ namespace WinPridaraDock
 					myOutputStream.WriteLine(cur);
 				}
 				listMutex.ReleaseMutex();
+				myOutputStream.WriteLine(DockInfo.Model.ToString());
 
 				myOutputStream.Flush();
 				myOutputStream.Close();
@@ -436,8 +436,8 @@ namespace WinPridaraDock
 			{
 				Console.WriteLine(e.Message);
 			}
-			// Rewrites the file with paths only, which drops model lines and paths that no longer
-			// exist.
+			// Rewrites the file with the current model's line after the paths, which drops paths
+			// that no longer exist and earlier model lines.
 			SaveShortcutList();
 		}
 
@@ -474,11 +474,11 @@ namespace WinPridaraDock
 
 		#region Private Helpers
 		/// <summary>
-		/// Returns the mirror index, for example 1 for index 3 of 5.
+		/// Returns the index of the icon across the ring, for example 0 for index 3 of 5.
 		/// </summary>
 		int findPolarOpposite(IconForm iform) {
 			int cur = iconForms.IndexOf(iform);
-			return iconForms.Count - 1 - cur;
+			return (cur + iconForms.Count / 2) % iconForms.Count;
 		}
 		#endregion
 

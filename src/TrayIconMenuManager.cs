@@ -110,7 +110,10 @@ namespace WinPridaraDock
 			findLauncher.Filter = "Executables (*.exe)|*.exe|Batch Files (*.bat)|*.bat|All Files (*.*)|*.*";
 			findLauncher.Title = "Choose Launcher Target";
 			if (findLauncher.ShowDialog() == DialogResult.OK)
+			{
 				StartUp.Instance.AddShorcut(findLauncher.FileName);
+				StartUp.Instance.ResetEnvironment();
+			}
 		}
 
 		private void ropeMenuItem_Click(object sender, EventArgs e)
@@ -171,7 +174,7 @@ namespace WinPridaraDock
 			try
 			{
 				// Appends the model name; LoadShortCuts takes the last model line it reads, and
-				// rewriting the list removes these lines again.
+				// rewriting the list keeps only the current model's line.
 				StreamWriter myOutputStream = new StreamWriter(StartUp.Instance.shortCutFile, true); //append mode
 				myOutputStream.WriteLine(model.ToString());
 

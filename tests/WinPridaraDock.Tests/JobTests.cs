@@ -141,6 +141,9 @@ namespace WinPridaraDock.Tests
 			Program.On(icon, () => Program.Call(icon, "OnDragDrop",
 				new DragEventArgs(new DataObject(DataFormats.FileDrop, new string[] { onIcon }), 0, 0, 0, DragDropEffects.All, DragDropEffects.All)));
 			Assert.Equal(5, Program.Forms.Count);
+			// Spacers keep the icon dropped on an icon apart from the others.
+			Program.OnMain(() => Program.Step(3000));
+			Assert.All(Program.Forms.Where(f => f != FormOf(onIcon)), f => Assert.True(f.Entity.Distance(FormOf(onIcon).Entity.Position) >= DockInfo.Instance.IconSpacing - 1));
 			foreach (string launcher in new string[] { added, onIcon })
 			{
 				IconForm form = FormOf(launcher);
@@ -175,14 +178,18 @@ namespace WinPridaraDock.Tests
 				Assert.Equal(DockModel.Donut, DockInfo.Model);
 				Assert.True(((MenuItem)Program.Field(menu, "donutMenuItem")).Checked);
 				Assert.Equal("Donut", File.ReadAllLines(Program.ShortcutFile).Last());
-				Program.Step(100);
-				Assert.True(Program.Forms.TrueForAll(f => !float.IsNaN(f.Entity.Position.X)));
+				// The ring comes to rest.
+				Program.Step(3000);
+				Assert.True(Program.Forms.TrueForAll(f => Math.Abs(f.Entity.Velocity.X) + Math.Abs(f.Entity.Velocity.Y) < 0.1f));
 
-				// The next start reads the model back.
-				DockInfo.Model = DockModel.Rope;
-				shortCuts.Clear();
-				Program.Call(StartUp.Instance, "LoadShortCuts");
-				Assert.Equal(DockModel.Donut, DockInfo.Model);
+				// The next starts read the model back, though each rewrites the file.
+				for (int start = 0; start < 2; start++)
+				{
+					DockInfo.Model = DockModel.Rope;
+					shortCuts.Clear();
+					Program.Call(StartUp.Instance, "LoadShortCuts");
+					Assert.Equal(DockModel.Donut, DockInfo.Model);
+				}
 				Assert.Equal(launchers, shortCuts.Cast<string>().ToArray());
 
 				// A donut of no icons.
