@@ -143,7 +143,8 @@ namespace WinPridaraDock.Tests
 			Assert.Equal(5, Program.Forms.Count);
 			// Spacers keep the icon dropped on an icon apart from the others.
 			Program.OnMain(() => Program.Step(3000));
-			Assert.All(Program.Forms.Where(f => f != FormOf(onIcon)), f => Assert.True(f.Entity.Distance(FormOf(onIcon).Entity.Position) >= DockInfo.Instance.IconSpacing - 1));
+			IconForm dropped = FormOf(onIcon);
+			Assert.All(Program.Forms.Where(f => f != dropped), f => Assert.True(f.Entity.Distance(dropped.Entity.Position) >= DockInfo.Instance.IconSpacing - 1));
 			foreach (string launcher in new string[] { added, onIcon })
 			{
 				IconForm form = FormOf(launcher);
