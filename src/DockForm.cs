@@ -111,13 +111,18 @@ namespace WinPridaraDock
 
 			// The shape is translated by the slide offset instead of moving the window. The window
 			// stays in place while the panel slides past its edge and is clipped.
-			path.Transform(new Matrix(
+			Matrix shift = new Matrix(
 				1, 0, 
 				0, 1,
-				shiftX, shiftY));
+				shiftX, shiftY);
+			path.Transform(shift);
+			Pen border = new Pen(Brushes.White, 2);
 
 			e.Graphics.FillPath(Brushes.Blue, path);
-			e.Graphics.DrawPath(new Pen(Brushes.White, 2), path);
+			e.Graphics.DrawPath(border, path);
+			border.Dispose();
+			shift.Dispose();
+			path.Dispose();
 
 
 
@@ -136,7 +141,7 @@ namespace WinPridaraDock
 		{
 			fadeIn = true;
 			// Make dock always on top until fade in has completed
-			if (!TopMost && shiftY != stopY)
+			if (!TopMost && (shiftY != stopY || shiftX != stopX))
 			{
 				TopMost = true;
 			}

@@ -192,9 +192,10 @@ namespace WinPridaraDock
 			SHFILEINFO shinfo = new SHFILEINFO();
 			uint flags = Win32.SHGFI_ICON | Win32.SHGFI_LARGEICON;
 			Win32.SHGetFileInfo(file, 0, ref shinfo, (uint) System.Runtime.InteropServices.Marshal.SizeOf (shinfo), flags);
-			// The icon handle from SHGetFileInfo is wrapped here and copied to a bitmap. OnLoad
-			// sizes the window to that bitmap, so GetIcon must run before the form loads.
-			System.Drawing.Icon fileIcon = System.Drawing.Icon.FromHandle(shinfo.hIcon);
+			// The icon handle from SHGetFileInfo is wrapped here and copied to a bitmap; a file that
+			// gives no icon gets the application icon. OnLoad sizes the window to that bitmap, so
+			// GetIcon must run before the form loads.
+			System.Drawing.Icon fileIcon = shinfo.hIcon == IntPtr.Zero ? SystemIcons.Application : System.Drawing.Icon.FromHandle(shinfo.hIcon);
 			exeIcon = fileIcon.ToBitmap();
 		}
 		
@@ -202,7 +203,14 @@ namespace WinPridaraDock
 		{
 			Process launcher = new Process();
 			launcher.StartInfo.FileName = file;
-			launcher.Start();
+			try
+			{
+				launcher.Start();
+			}
+			catch(System.ComponentModel.Win32Exception e)
+			{
+				Console.WriteLine(e.Message);
+			}
 		}
 
 		protected override void OnClick(EventArgs e)

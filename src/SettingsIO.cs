@@ -27,8 +27,7 @@ private XmlTextReader xmlReader;
         xmlReader = new XmlTextReader(settingsFile);
         xmlReader.XmlResolver = null;
        
-	// The root must be a Settings element, or this throws XmlException, which the IOException
-	// handler does not catch.
+	// The root must be a Settings element, or this throws XmlException.
 	xmlReader.ReadStartElement("Settings");
 // Only elements that carry attributes are read, so the General, Physics_Elements and Dock_Position
 // groups are passed over and their children are matched by name alone.
@@ -77,13 +76,18 @@ while(xmlReader.Read()) {
 		}
 	} //end of if
 } //end of while
-// If an exception is thrown above, the reader is never closed.
+// A malformed file closes the reader in its own handler below.
 xmlReader.Close();
         
         return true;
 } //end of try
 catch (IOException e) {
 	// A missing or unreadable file leaves the static Settings values as they were.
+	return false;
+}
+catch (System.Exception e) when (e is System.FormatException || e is XmlException) {
+	// A malformed file keeps the values read before the fault; the rest stay as they were.
+	xmlReader.Close();
 	return false;
 }
     }

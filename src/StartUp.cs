@@ -234,12 +234,11 @@ namespace WinPridaraDock
 			bool aMouseOver = false;
 			int xpos, ypos;
 			Point MousePos = Cursor.Position;
-			// Each Min call subtracts the offset again from the already clamped value, so the
-			// offset is applied twice on each axis.
+			// The offset is taken off once on each axis, then the point is clamped to the area.
 			MousePos.X = (int)Math.Max(MousePos.X - DockInfo.Instance.DockOffset.X, WorkSpace.TotalArea.Left + DockInfo.Instance.IconRadius);
-			MousePos.X = (int)Math.Min(MousePos.X - DockInfo.Instance.DockOffset.X, WorkSpace.TotalArea.Right - DockInfo.Instance.IconRadius);
+			MousePos.X = (int)Math.Min(MousePos.X, WorkSpace.TotalArea.Right - DockInfo.Instance.IconRadius);
 			MousePos.Y = (int)Math.Max(MousePos.Y - DockInfo.Instance.DockOffset.Y, WorkSpace.TotalArea.Top + DockInfo.Instance.IconRadius);
-			MousePos.Y = (int)Math.Min(MousePos.Y - DockInfo.Instance.DockOffset.Y, WorkSpace.TotalArea.Bottom - DockInfo.Instance.IconRadius);
+			MousePos.Y = (int)Math.Min(MousePos.Y, WorkSpace.TotalArea.Bottom - DockInfo.Instance.IconRadius);
 
 			WorkSpace.Instance.CursorAnchor.X = MousePos.X;
 			WorkSpace.Instance.CursorAnchor.Y = MousePos.Y;

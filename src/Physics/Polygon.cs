@@ -211,7 +211,7 @@ namespace WinPridaraDock.Physics
 
 				// correct velocity withough caring about the PointF's magnitude, that is defined as the velocity vector
 				entity.PreviousPosition = new PointF(entity.Position.X - nv2b.X, entity.Position.Y - nv2b.Y);
-				this.entity.PreviousPosition = new PointF(this.entity.Position.X + nv2a.X, this.entity.Position.Y + nv2a.Y);
+				this.entity.PreviousPosition = new PointF(this.entity.Position.X - nv2a.X, this.entity.Position.Y - nv2a.Y);
 			}
 		}
 

@@ -74,6 +74,12 @@ namespace WinPridaraDock.Tests
 				Program.Call(form, "OnMouseUp", Left);
 			});
 			Program.WaitFor(() => File.Exists(RanFile(Program.Launchers[0])));
+
+			// A launcher whose file was moved away starts nothing and throws nothing: OnClick runs
+			// this on a thread of its own, where an exception would end the dock.
+			File.Move(Program.Launchers[2], Program.Launchers[2] + ".moved");
+			Program.Call(FormOf(Program.Launchers[2]), "StartProcessThreadStart");
+			File.Move(Program.Launchers[2] + ".moved", Program.Launchers[2]);
 		}
 
 		[Fact]
@@ -133,19 +139,21 @@ namespace WinPridaraDock.Tests
 		{
 			string added = Program.MakeLauncher("dropped");
 			string link = Program.MakeLink("dropped.lnk", added);
-			DataObject data = new DataObject(DataFormats.FileDrop, new string[] { link, Path.Combine(Program.Dir, "notes.txt") });
+			// A link whose target is gone still gets an icon.
+			string gone = Path.Combine(Program.Dir, "gone.bat");
+			DataObject data = new DataObject(DataFormats.FileDrop, new string[] { link, Program.MakeLink("gone.lnk", gone), Path.Combine(Program.Dir, "notes.txt") });
 			Program.OnMain(() => Program.Call(DockForm.Instance, "DockForm_DragDrop", DockForm.Instance,
 				new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.All)));
 			string onIcon = Program.MakeLauncher("droppedOnIcon");
 			IconForm icon = Program.Forms[0];
 			Program.On(icon, () => Program.Call(icon, "OnDragDrop",
 				new DragEventArgs(new DataObject(DataFormats.FileDrop, new string[] { onIcon }), 0, 0, 0, DragDropEffects.All, DragDropEffects.All)));
-			Assert.Equal(5, Program.Forms.Count);
+			Assert.Equal(6, Program.Forms.Count);
 			// Spacers keep the icon dropped on an icon apart from the others.
 			Program.OnMain(() => Program.Step(3000));
 			IconForm dropped = FormOf(onIcon);
 			Assert.All(Program.Forms.Where(f => f != dropped), f => Assert.True(f.Entity.Distance(dropped.Entity.Position) >= DockInfo.Instance.IconSpacing - 1));
-			foreach (string launcher in new string[] { added, onIcon })
+			foreach (string launcher in new string[] { added, onIcon, gone })
 			{
 				IconForm form = FormOf(launcher);
 				Assert.Contains(launcher, File.ReadAllLines(Program.ShortcutFile));
@@ -253,6 +261,13 @@ namespace WinPridaraDock.Tests
 				Settings.GravityMagnitude = 100;
 				StartUp.Instance.LoadSettings();
 				Assert.Equal(250f, Settings.GravityMagnitude);
+				// A malformed file changes nothing past its fault.
+				foreach (string text in new string[] { "<Settings><Physics_Elements><Gravity Val=\"x\" />", "<Settings><General>" })
+				{
+					File.WriteAllText(Path.Combine(Program.Dir, "settings.xml"), text);
+					StartUp.Instance.LoadSettings();
+					Assert.Equal(250f, Settings.GravityMagnitude);
+				}
 				gravity.Text = old;
 			});
 		}

@@ -31,9 +31,13 @@ namespace WinPridaraDock.Tests
 			AnchoredEntity anchor = model.AddAnchor(0, 0);
 			Entity entity = model.AddEntity(100, 0, 12f, null);
 			model.AddSpring(entity, anchor, 0, 0.8f);
+			// A spring whose ends are on the same spot gives no force.
+			Entity onAnchor = model.AddEntity(0, 0, 12f, null);
+			model.AddSpring(onAnchor, anchor, 0, 0.8f);
 			Step(100);
 			Assert.InRange(entity.Position.X, 0f, 90f);
 			Assert.Equal(new PointF(0, 0), anchor.Position);
+			Assert.Equal(new PointF(0, 0), onAnchor.Position);
 		}
 
 		[Fact]
@@ -42,9 +46,15 @@ namespace WinPridaraDock.Tests
 			Entity a = model.AddEntity(0, 0, 12f, null);
 			Entity b = model.AddEntity(200, 0, 12f, null);
 			Entity c = model.AddEntity(205, 0, 12f, null);
-			model.AddRope(a, b, 100);
+			model.AddRope(b, a, 100);
 			model.AddSpacer(b, c, 40);
-			Step(50);
+			Entity d = model.AddEntity(500, 0, 12f, null);
+			Entity e = model.AddEntity(500, 0, 12f, null);
+			model.AddSpacer(d, e, 40);
+			// Both ends of a rope and of a spacer move.
+			Step(1);
+			Assert.True(a.Position.X > 0 && d.Distance(e.Position) >= 39f);
+			Step(49);
 			Assert.InRange(a.Distance(b.Position), 0f, 101f);
 			Assert.True(b.Distance(c.Position) >= 39f);
 		}

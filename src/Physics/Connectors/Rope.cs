@@ -44,13 +44,13 @@ namespace WinPridaraDock.Physics.Connectors
 				return;
 			}
 
-			// This is the fraction of the A-to-B offset that A moves. For example, distance 130
-			// and length 100 give (30 / 130) / 1.5 ≈ 0.154. Step runs every constraint twice, so
-			// this is applied twice per step.
+			// This is the fraction of the A-to-B offset that each end moves toward the other. For
+			// example, distance 130 and length 100 give (30 / 130) / 1.5 ≈ 0.154. Step runs every
+			// constraint twice, so this is applied twice per step.
 			float correction = (distance - length) / distance / 1.5f;
 
 			a.Position = new PointF(a.Position.X + xDist * correction, a.Position.Y + yDist * correction);
-			b.Position = new PointF(a.Position.X + xDist * (1 - correction), a.Position.Y + yDist * (1 - correction));
+			b.Position = new PointF(b.Position.X - xDist * correction, b.Position.Y - yDist * correction);
 		}
 
 		// entity acessors

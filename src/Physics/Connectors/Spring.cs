@@ -139,10 +139,11 @@ namespace WinPridaraDock.Physics.Connectors
 			// distance between them
 			float distance = (float)Math.Sqrt(xDist * xDist + yDist * yDist);
 
-			// Formulas yields a unit vector pointing from A to B
+			// Formulas yields a unit vector pointing from A to B, or none when both ends are on
+			// the same spot
 			Vector u;
-			u.X = xDist / distance;
-			u.Y = yDist / distance;
+			u.X = distance == 0 ? 0 : xDist / distance;
+			u.Y = distance == 0 ? 0 : yDist / distance;
 
 			// force magnitude = k(x - xR)
 			float forceMag = distance - length;

@@ -35,6 +35,13 @@ namespace WinPridaraDock.Physics.Constraints
 			float yDist = b.Position.Y - a.Position.Y;
 			float distance = (float)Math.Sqrt(xDist * xDist + yDist * yDist);
 
+			// Entities on the same spot have no direction between them; they are pushed apart
+			// along the x axis.
+			if (distance == 0)
+			{
+				xDist = distance = 1;
+			}
+
 			// Only acts when the entities are at or inside the minimum length. At exactly the
 			// length the correction is zero.
 			if (distance > length)
@@ -54,7 +61,7 @@ namespace WinPridaraDock.Physics.Constraints
 			float correction = (distance - length) / distance / 2;
 
 			a.Position = new PointF(a.Position.X + xDist * correction, a.Position.Y + yDist * correction);
-			b.Position = new PointF(a.Position.X + xDist * (1 - correction), a.Position.Y + yDist * (1 - correction));
+			b.Position = new PointF(b.Position.X - xDist * correction, b.Position.Y - yDist * correction);
 		}
 	}
 }
