@@ -22,7 +22,6 @@ namespace WinPridaraDock
 
 		public ArrayList iconForms;
 
-		ArrayList formThreads;
 		StringCollection shortCuts;
 		Queue shortCutQueue;
 		int idleTime;
@@ -41,7 +40,6 @@ namespace WinPridaraDock
 			
 			SetupTimer();
 			iconForms = new ArrayList();
-			formThreads = new ArrayList();
 			shortCuts = new StringCollection();
 			shortCutQueue = new Queue();
 			instance = this;
@@ -54,14 +52,14 @@ namespace WinPridaraDock
 		}
 
 		/// <summary>
-		/// Order matters: shortcuts and the saved model must be loaded before StartThreads builds
+		/// Order matters: shortcuts and the saved model must be loaded before StartForms builds
 		/// the physics, and the forms must exist before the timer starts moving them.
 		/// </summary>
 		private bool Init()
 		{
 			LoadShortCuts();
 			LoadSettings();
-			StartThreads();
+			StartForms();
 			DockForm.Instance.Show();
 			Application.DoEvents();
 			
@@ -92,12 +90,12 @@ namespace WinPridaraDock
 		#endregion
 
 
-		#region Startup Threads
+		#region Startup Forms
 		/// <summary>
 		/// Makes and shows the icon form of the next shortcut in shortCutQueue; the main thread's
 		/// message loop serves it with every other window.
 		/// </summary>
-		private void FormThreadStart()
+		private void StartNextForm()
 		{
 			string nextFile = shortCutQueue.Dequeue() as string;
 			IconForm newForm = new IconForm(nextFile);
@@ -109,18 +107,18 @@ namespace WinPridaraDock
 			newForm.Show();
 		}
 
-		private void StartOneThread(string shortCut)
+		private void StartOneForm(string shortCut)
 		{
 			shortCutQueue.Enqueue(shortCut);
-			FormThreadStart();
+			StartNextForm();
 				}
 
-		private void StartThreads()
+		private void StartForms()
 		{
 			listMutex.WaitOne();
 			foreach(string shortCut in shortCuts)
 			{
-				StartOneThread(shortCut);
+				StartOneForm(shortCut);
 			}
 			listMutex.ReleaseMutex();
 
@@ -365,7 +363,7 @@ namespace WinPridaraDock
 		public void AddShorcut(string file)
 		{
 			shortCuts.Add(file);
-			StartOneThread(file);
+			StartOneForm(file);
 			SaveShortcutList();
 			DockForm.Instance.UpdatePosition();
 			formsMutex.WaitOne();
