@@ -197,7 +197,7 @@ namespace WinPridaraDock
 				{
 					// Each accepted file triggers a full environment reset. Dropping several files
 					// resets once per file.
-					StartUp.Instance.AddShorcut(file);
+					StartUp.Instance.AddShortcut(file);
 					// Refresh UI elements
 					StartUp.Instance.ResetEnvironment();
 				}

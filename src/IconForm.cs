@@ -296,12 +296,12 @@ namespace WinPridaraDock
 				{
 					case ".lnk":
 						WinPridaraDock.ShellLink.ShellShortcut scut = new WinPridaraDock.ShellLink.ShellShortcut(file);
-						StartUp.Instance.AddShorcut(scut.Path);
+						StartUp.Instance.AddShortcut(scut.Path);
 						StartUp.Instance.ResetEnvironment();
 						break;
 					case ".exe":
 					case ".bat":
-						StartUp.Instance.AddShorcut(file);
+						StartUp.Instance.AddShortcut(file);
 						StartUp.Instance.ResetEnvironment();
 						break;
 					default:

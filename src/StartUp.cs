@@ -360,7 +360,7 @@ namespace WinPridaraDock
 			}
 		}
 
-		public void AddShorcut(string file)
+		public void AddShortcut(string file)
 		{
 			shortCuts.Add(file);
 			StartOneForm(file);

@@ -111,7 +111,7 @@ namespace WinPridaraDock
 			findLauncher.Title = "Choose Launcher Target";
 			if (findLauncher.ShowDialog() == DialogResult.OK)
 			{
-				StartUp.Instance.AddShorcut(findLauncher.FileName);
+				StartUp.Instance.AddShortcut(findLauncher.FileName);
 				StartUp.Instance.ResetEnvironment();
 			}
 		}

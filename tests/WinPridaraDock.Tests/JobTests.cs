@@ -166,7 +166,7 @@ namespace WinPridaraDock.Tests
 		public void RemovedLauncherLeavesTheDockAndTheList()
 		{
 			string added = Program.MakeLauncher("removed");
-			Program.OnMain(() => StartUp.Instance.AddShorcut(added));
+			Program.OnMain(() => StartUp.Instance.AddShortcut(added));
 			IconForm form = FormOf(added);
 			RemoveByMenu(form);
 			Assert.Equal(3, Program.Forms.Count);
