@@ -254,7 +254,7 @@ namespace WinPridaraDock
 				// Only a left-button release ends the hold. Mass is divided by 10 on any release
 				// while held, so the mouse-down handler must have multiplied it by the same
 				// factor.
-				_isMouseDown = (e.Button == MouseButtons.Left) ? false : true;
+				_isMouseDown = e.Button != MouseButtons.Left;
 				WorkSpace.Instance.DraggingIcon = null;
 				entity.Mass /= 10F;
 			}

@@ -435,9 +435,8 @@ namespace WinPridaraDock
 			tb.BackColor = Color.White;
 			try 
 			{
-				float fooFloat = System.Single.Parse(tb.Text, 
+				return System.Single.Parse(tb.Text, 
 					System.Globalization.NumberStyles.Any);
-				return fooFloat;
 			}
 			catch(Exception)
 			{
@@ -450,9 +449,8 @@ namespace WinPridaraDock
 			tb.BackColor = Color.White;
 			try 
 			{
-				int fooInt = System.Int32.Parse(tb.Text, 
+				return System.Int32.Parse(tb.Text, 
 					System.Globalization.NumberStyles.Any);
-				return fooInt;
 			}
 			catch(Exception)
 			{
@@ -474,8 +472,7 @@ namespace WinPridaraDock
 					System.Globalization.NumberStyles.Any);
 				float y = System.Single.Parse(values[1], 
 					System.Globalization.NumberStyles.Any);
-				Physics.Vector vec = new Physics.Vector(x, y);
-				return vec;
+				return new Physics.Vector(x, y);
 			}
 			catch(Exception)
 			{
@@ -490,38 +487,32 @@ namespace WinPridaraDock
 		{
 			// Every keystroke saves. A half-typed value such as "-" fails to parse, so the old
 			// gravity is written back unchanged until the text parses.
-			float val = TestText(sender as TextBox, Settings.GravityMagnitude);
-			Settings.GravityMagnitude = val;
+			Settings.GravityMagnitude = TestText(sender as TextBox, Settings.GravityMagnitude);
 			StartUp.Instance.WriteSettings();
 		}
 		private void kText_TextChanged(object sender, System.EventArgs e)
 		{
-			float val = TestText(sender as TextBox, Settings.SpringK);
-			Settings.SpringK = val;
+			Settings.SpringK = TestText(sender as TextBox, Settings.SpringK);
 			StartUp.Instance.WriteSettings();
 		}
 		private void frictionText_TextChanged(object sender, System.EventArgs e)
 		{
-			float val = TestText(sender as TextBox, Settings.GlobalFrictionAmount);
-			Settings.GlobalFrictionAmount = val;
+			Settings.GlobalFrictionAmount = TestText(sender as TextBox, Settings.GlobalFrictionAmount);
 			StartUp.Instance.WriteSettings();
 		}
 		private void elasticityText_TextChanged(object sender, System.EventArgs e)
 		{
-			float val = TestText(sender as TextBox, Settings.Elasticity);
-			Settings.Elasticity = val;
+			Settings.Elasticity = TestText(sender as TextBox, Settings.Elasticity);
 			StartUp.Instance.WriteSettings();
 		}
 		private void mouseOverBounceHeight_TextChanged(object sender, System.EventArgs e)
 		{
-			float val = TestText(sender as TextBox, Settings.BounceForceMagnitude);
-			Settings.BounceForceMagnitude = val;
+			Settings.BounceForceMagnitude = TestText(sender as TextBox, Settings.BounceForceMagnitude);
 			StartUp.Instance.WriteSettings();
 		}
 		private void clickBounceHeight_TextChanged(object sender, System.EventArgs e)
 		{
-			float val = TestText(sender as TextBox, Settings.JumpForceMagnitude);
-			Settings.JumpForceMagnitude = val;
+			Settings.JumpForceMagnitude = TestText(sender as TextBox, Settings.JumpForceMagnitude);
 			StartUp.Instance.WriteSettings();
 		}
 		#endregion

@@ -177,8 +177,7 @@ namespace WinPridaraDock
 					for(int i = 1; iconForms.Count > 3 && i < iconForms.Count; i++)
 					{
 						first = iconForms[i] as IconForm;
-						int count = findPolarOpposite(first);
-						last = iconForms[count] as IconForm;
+						last = iconForms[findPolarOpposite(first)] as IconForm;
 						first.Spacer3 = Instance.Model.AddSpacer(first.Entity, last.Entity, DockInfo.Instance.IconSpacing+12);
 						last.Spacer3 = Instance.Model.AddSpacer(last.Entity, first.Entity, DockInfo.Instance.IconSpacing+12);
 					}
@@ -188,12 +187,12 @@ namespace WinPridaraDock
 			for (int i = 0; i < model.Entities.Count-1; i++)
 			{
 				Entity cur1 = model.Entities[i] as Entity;
-				if ((object)cur1 != (object)DockInfo.Instance.Entity && (object)cur1 != (object)WorkSpace.Instance.CursorAnchor)
+				if (cur1 != DockInfo.Instance.Entity && cur1 != WorkSpace.Instance.CursorAnchor)
 				{
 					for (int j = i+1; j < model.Entities.Count; j++)
 					{
 						Entity cur2 = model.Entities[j] as Entity;
-						if (cur1 != cur2 && (object)cur2 != (object)DockInfo.Instance.Entity && (object)cur2 != (object)WorkSpace.Instance.CursorAnchor)
+						if (cur1 != cur2 && cur2 != DockInfo.Instance.Entity && cur2 != WorkSpace.Instance.CursorAnchor)
 						{
 							// The minus 2 relies on model entities following iconForms order after
 							// the two entities added first.

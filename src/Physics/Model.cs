@@ -194,7 +194,6 @@ namespace WinPridaraDock.Physics
         {
             // Not enclosing: points are pushed out of the rectangle.
             bool enclosing = false;
-            float e = elasticity;
 
             PointF[] points = new PointF[4];
 
@@ -205,7 +204,7 @@ namespace WinPridaraDock.Physics
             points[2] = (new PointF(x1, y1));
             points[3] = (new PointF(x1, y0));
 
-            return AddPolygon(enclosing, e, points);
+            return AddPolygon(enclosing, elasticity, points);
         }
 
         /** Adds an enclosing rectangle entity to the model. */
@@ -213,7 +212,6 @@ namespace WinPridaraDock.Physics
         {
             // Enclosing: points are kept inside the rectangle.
             bool enclosing = true;
-            float e = elasticity;
 
             PointF[] points = new PointF[4];
 
@@ -222,7 +220,7 @@ namespace WinPridaraDock.Physics
             points[2] = (new PointF(x1, y1));
             points[3] = (new PointF(x1, y0));
 
-            return AddPolygon(enclosing, e, points);
+            return AddPolygon(enclosing, elasticity, points);
         }
 
         /** Adds a polygon to the model. */
@@ -277,7 +275,7 @@ namespace WinPridaraDock.Physics
         /** Adds an anchor entity at a given position. */
         public AnchoredEntity AddAnchor(int x, int y)
         {
-            AnchoredEntity ent = new AnchoredEntity((float)x, (float)y);
+            AnchoredEntity ent = new AnchoredEntity(x, y);
             entities.Add(ent);
 
             return ent;

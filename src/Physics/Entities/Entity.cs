@@ -83,8 +83,8 @@ namespace WinPridaraDock.Physics.Entities
 
 			// This is x' = x + (x - xPrev) + F·step². For example, step 0.02 and Force.Y 1000 add
 			// 0.4 to the displacement.
-			position.X = (float)(prevX + Velocity.X + Force.X * step * step);
-			position.Y = (float)(prevY + Velocity.Y + Force.Y * step * step);
+			position.X = prevX + Velocity.X + Force.X * step * step;
+			position.Y = prevY + Velocity.Y + Force.Y * step * step;
 
 			// PreviousPosition must only be overwritten after both axes are computed, because
 			// Velocity reads it.
