@@ -25,7 +25,7 @@ namespace WinPridaraDock.Physics
         private ArrayList polygons;
 
         // time between frames
-        private float theta;
+        private float lastDeltaTime;
 
         /** Creates a new simulation model. */
         public Model()
@@ -73,7 +73,7 @@ namespace WinPridaraDock.Physics
                 }
             }
 
-            theta = deltaTime;
+            lastDeltaTime = deltaTime;
         }
 
         //Gets the forces acting on all entities via connectors and global forces.

@@ -129,7 +129,7 @@ namespace WinPridaraDock.Physics
 		{
 			// find closest vertex
 			int closest = 0;
-			float min = 0;
+			float edgeDist = 0;
             Vector correctionDir = new Vector(0, 0);
 
 			// relative positions
@@ -147,12 +147,12 @@ namespace WinPridaraDock.Physics
 			for (int i = 0; i < points.Length; ++i)
 			{
 				// should be negative if entity is inside, this is what ContainsPoint returns
-				min = normals[i].X * (entity.Position.X - (points[i].X + xOff)) + 
+				edgeDist = normals[i].X * (entity.Position.X - (points[i].X + xOff)) + 
 					normals[i].Y * (entity.Position.Y - (points[i].Y + yOff));
 
-				if (min > dist)
+				if (edgeDist > dist)
 				{ 
-					dist = min;
+					dist = edgeDist;
 					closest = i;
 					correctionDir = normals[i];
 				}
